@@ -1,0 +1,27 @@
+// Stand-in for VTax3TempProcess.exe, the product's updater that UpdateSystemThread hands over to after
+// downloading components into Temp\<folder>\. Plain: it waits for FenroTor to end, copies the folder's
+// files into the program's folder and starts FenroTor.exe again.
+// Arguments, as UpdateSystemThread passes them: temp folder name, component count, version.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+static class Program
+{
+    static void Main(string[] args)
+    {
+        string home = AppDomain.CurrentDomain.BaseDirectory;
+        string temp = Path.Combine(Path.Combine(home, "Temp"), args[0]);
+        for (int i = 0; i < 100 && Process.GetProcessesByName("FenroTor").Length > 0; i++)
+            Thread.Sleep(100);
+        foreach (string file in Directory.GetFiles(temp, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(home, file.Substring(temp.Length + 1));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target, true);
+        }
+        Console.WriteLine("updated " + args[1] + " components to version " + args[2]);
+        Process.Start(Path.Combine(home, "FenroTor.exe"));
+    }
+}
