@@ -48,7 +48,7 @@ namespace FenroTor.Browser
     /// </summary>
     public enum BrowserCoreType
     {
-        IE = 0,
-        Chrome = 1
+        IECore = 0,
+        ChromeCore = 1
     }
 }

@@ -53,6 +53,8 @@ namespace FenroTor.Browser
 			WebView.RenderUnresponsive -= this.WebView_RenderUnresponsive;
 			WebView.TitleChanged -= this.WebView_TitleChanged;
 			WebView.RequestPermissions -= this.WebView_RequestPermissions;
+			WebView.NewWindow -= this.WebView_NewWindow;
+			WebView.Closed -= this.RaiseQuit;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -71,6 +73,8 @@ namespace FenroTor.Browser
 			WebView.RenderUnresponsive += this.WebView_RenderUnresponsive;
 			WebView.RequestPermissions += this.WebView_RequestPermissions;
 			WebView.TitleChanged += this.WebView_TitleChanged;
+			WebView.NewWindow += this.WebView_NewWindow;
+			WebView.Closed += this.RaiseQuit;
 			WebView_UrlChanged(this, EventArgs.Empty);
 			WebView_IsLoadingChanged(this, EventArgs.Empty);
 			WebView_CanGoForwardChanged(this, EventArgs.Empty);
@@ -127,7 +131,7 @@ namespace FenroTor.Browser
 			if (this.OnNewWindows != null)
 			{
 				object obj = null;
-				OnNewWindows.Invoke(this, new NewWindowsEventArgs(m.TargetUrl, FenroTor.Browser.BrowserCoreType.Chrome, obj));
+				OnNewWindows.Invoke(this, new NewWindowsEventArgs(m.TargetUrl, FenroTor.Browser.BrowserCoreType.ChromeCore, obj));
 			}
 		}
 
@@ -329,7 +333,7 @@ namespace FenroTor.Browser
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				return BrowserCoreType.Chrome;
+				return BrowserCoreType.ChromeCore;
 			}
 		}
 
