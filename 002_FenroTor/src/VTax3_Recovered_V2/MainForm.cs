@@ -269,15 +269,15 @@ namespace FenroTor
                 }
                 if (moduleName == "homePage")
                 {
-                    LoadUrlPage(SettingsHelper.Current.DZSWJ_URL, BrowserCoreType.IE);
+                    LoadUrlPage(SettingsHelper.Current.DZSWJ_URL, BrowserCoreType.IECore);
                 }
                 if (moduleName == "taxWakerForm")
                 {
-                    LoadUrlPage(SettingsHelper.Current.HQGZH_URL, BrowserCoreType.WebKit);
+                    LoadUrlPage(SettingsHelper.Current.HQGZH_URL, BrowserCoreType.ChromeCore);
                 }
                 if (moduleName == "helpForm")
                 {
-                    LoadUrlPage(SettingsHelper.Current.BZSM_URL, BrowserCoreType.WebKit);
+                    LoadUrlPage(SettingsHelper.Current.BZSM_URL, BrowserCoreType.ChromeCore);
                 }
                 if (moduleName == "settingForm")
                 {

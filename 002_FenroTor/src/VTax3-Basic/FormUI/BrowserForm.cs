@@ -6,18 +6,12 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EO.WebBrowser;
 using EO.WinForm;
-using ESBasic.Loggers;
-using FenroTor.ClientAgent;
 using ESBasic;
-using FenroTor.LogModule.Objects;
 using System.Reflection;
-using ESBasic.NetworkComponents;
 
 using MSXML2;
 using FenroTor.Browser;
-using FormUseWinformCommon;
 using System.Linq;
-using ESBasic.NetworkComponents.Http;
 using System.Management;
 
 

@@ -1,4 +1,4 @@
-namespace FenroTor
+namespace FenroTor.Browser
 {
 	/// <summary>
 	/// JS调用程序时回调函数的实现
