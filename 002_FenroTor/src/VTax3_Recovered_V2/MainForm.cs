@@ -217,6 +217,7 @@ namespace FenroTor
             {
                 for (int index = 0; index < args.Length; index++)
                 {
+                    if (index > 0) message += ",";
                     message += "\'" + args[index] + "\'";
                 }
             }

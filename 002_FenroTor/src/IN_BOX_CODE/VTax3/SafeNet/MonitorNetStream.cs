@@ -29,6 +29,7 @@ namespace FenroTor
             }
             ParameterizedThreadStart paraStart = new ParameterizedThreadStart(run);
             Thread t = new Thread(paraStart);
+            t.IsBackground = true;
             List<PerformanceCounter>[] p = new List<PerformanceCounter>[2];
             p[0] = sends;
             p[1] = receives;
