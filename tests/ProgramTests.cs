@@ -38,8 +38,8 @@ public class ProgramTests : UiTest
     [Fact]
     public void HomePageOpensTheTaxSiteInAnIETabAndTaxWakerTheChromeCore()
     {
-        Setting("DZSWJ_URL", Site.Instance.Url("home"));
-        Setting("HQGZH_URL", Site.Instance.Url("waker"));
+        Settings["DZSWJ_URL"] = Site.Instance.Url("home");
+        Settings["HQGZH_URL"] = Site.Instance.Url("waker");
         MainForm main = new MainForm();
         main.Show();
         string served = null;

@@ -21,17 +21,23 @@ public class UiTest : IDisposable
     /// <summary>What each message box said, in order; each is answered with Answer.</summary>
     protected readonly List<string> MessageBoxes = new List<string>();
     protected DialogResult Answer = DialogResult.OK;
+    /// <summary>Acts on each other modal dialog, as its user would.</summary>
+    protected Action<Form> OnDialog = dialog => dialog.Close();
     private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
 
     protected UiTest()
     {
         closer.Tick += delegate
         {
-            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
             {
+                if (box.GetType().Name != "MessageBoxForm")
+                {
+                    OnDialog(box);
+                    continue;
+                }
                 MessageBoxes.Add(Field<string>(box, "msgbox_text"));
-                Button button = Field<Button[]>(box, "buttons").FirstOrDefault(b => b != null && b.DialogResult == Answer);
-                if (button != null) button.PerformClick(); else box.Close();
+                box.DialogResult = Answer;
             }
         };
         closer.Start();
@@ -79,12 +85,14 @@ public class UiTest : IDisposable
         }
     }
 
-    /// <summary>Sets one of the program's settings for this run (not saved).</summary>
-    protected static void Setting(string name, object value)
+    /// <summary>The program's settings (Properties.Settings.Default).</summary>
+    protected static ApplicationSettingsBase Settings
     {
-        ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(MainForm).Assembly
-            .GetType("FenroTor.Properties.Settings").GetProperty("Default").GetValue(null, null);
-        settings[name] = value;
+        get
+        {
+            return (ApplicationSettingsBase)typeof(MainForm).Assembly
+                .GetType("FenroTor.Properties.Settings").GetProperty("Default").GetValue(null, null);
+        }
     }
 
     /// <summary>What the action wrote to standard output (calls to the Flash movie, scripts sent to pages).</summary>

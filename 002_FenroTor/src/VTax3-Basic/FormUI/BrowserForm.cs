@@ -661,6 +661,7 @@ namespace FenroTor
 
         private void SetProperty(IBrowserControl control)
         {
+            Detach(control);
             control.AttachPage();
 
             control.UrlChanged += new DataEventHandler(mrBrowser_UrlChanged);
