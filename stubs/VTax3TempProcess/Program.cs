@@ -11,9 +11,10 @@ static class Program
 {
     static void Main(string[] args)
     {
-        string home = AppDomain.CurrentDomain.BaseDirectory;
+        // FenroTor starts it as StartupPath + "\VTax3TempProcess.exe"; the folder is what stands before the file.
+        string home = Path.GetDirectoryName(Path.GetFullPath(Environment.GetCommandLineArgs()[0].Replace('\\', '/')));
         string temp = Path.Combine(Path.Combine(home, "Temp"), args[0]);
-        for (int i = 0; i < 100 && Process.GetProcessesByName("FenroTor").Length > 0; i++)
+        for (int i = 0; i < 100 && FenroTorRunning(); i++)
             Thread.Sleep(100);
         foreach (string file in Directory.GetFiles(temp, "*", SearchOption.AllDirectories))
         {
@@ -23,5 +24,19 @@ static class Program
         }
         Console.WriteLine("updated " + args[1] + " components to version " + args[2]);
         Process.Start(Path.Combine(home, "FenroTor.exe"));
+    }
+
+    // Under Mono the program runs as "mono FenroTor.exe", which only its command line names.
+    static bool FenroTorRunning()
+    {
+        foreach (string process in Directory.GetDirectories("/proc"))
+        {
+            try
+            {
+                if (File.ReadAllText(process + "/cmdline").Contains("FenroTor.exe")) return true;
+            }
+            catch (IOException) { }
+        }
+        return Process.GetProcessesByName("FenroTor").Length > 0;
     }
 }
