@@ -33,6 +33,18 @@ static class Example
         }
         string name = args[n];
         string[] inputs = args.Skip(n + 1).ToArray();
+        try
+        {
+            Run(name, inputs);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.Message);
+        }
+    }
+
+    static void Run(string name, string[] inputs)
+    {
         switch (name)
         {
             case "flash": Flash(inputs); break;
@@ -47,11 +59,11 @@ static class Example
         }
     }
 
-    /// <summary>Runs the windows' messages until the condition holds, no window is visible or time is up.</summary>
+    /// <summary>Runs the windows' messages until the condition holds or the time is up.</summary>
     static void Pump(Func<bool> done, int ms = int.MaxValue)
     {
         DateTime end = ms == int.MaxValue ? DateTime.MaxValue : DateTime.Now.AddMilliseconds(ms);
-        while (!done() && DateTime.Now < end && Application.OpenForms.Cast<Form>().Any(f => f.Visible))
+        while (!done() && DateTime.Now < end)
         {
             Application.DoEvents();
             System.Threading.Thread.Sleep(20);
@@ -80,13 +92,18 @@ static class Example
         }
     }
 
-    // flash <call xml>...: the program's main window; the panel delivers each call.
+    // flash <call xml>...: the program's main window; the panel delivers each call; then what shows.
     static void Flash(string[] calls)
     {
         MainForm main = new MainForm();
         main.OnFlashCallServices += (s, e) => Console.WriteLine("OnFlashCallServices " + e.Data);
-        main.Shown += delegate { foreach (string xml in calls) main.CallFromMovie(xml); };
-        Application.Run(main);
+        main.Show();
+        foreach (string xml in calls) main.CallFromMovie(xml);
+        Pump(() => false, 2000);
+        foreach (BrowserForm browser in Application.OpenForms.OfType<BrowserForm>().Where(b => b.Visible))
+            Console.WriteLine("browser window: " + browser.mainTabs.TabCount + " tabs, current " +
+                browser.GetCurrentBrowser.BrowserCoreType + " " + browser.GetCurrentBrowser.Url);
+        Console.WriteLine("main window visible: " + main.Visible);
     }
 
     // inquiry <user info> <url> [Command=Data]...
@@ -127,13 +144,14 @@ static class Example
         Pump(() => reported);
     }
 
-    // mask: a dialog over the mask; closing the dialog closes the mask.
+    // mask: a dialog over the mask for two seconds; closing the dialog closes the mask.
     static void Mask()
     {
         MaskForm mask = new MaskForm();
         Form dialog = new Form { Text = "Dialog", StartPosition = FormStartPosition.CenterScreen };
         mask.ShowCustomForm(dialog);
-        Pump(() => false);
+        Pump(() => mask.IsDisposed, 2000);
+        if (!dialog.IsDisposed) dialog.Close();
         Console.WriteLine("mask closed: " + mask.IsDisposed);
     }
 
@@ -146,16 +164,17 @@ static class Example
         form.Show();
         if (inputs.Length == 0)
         {
-            Pump(() => false);
+            Pump(() => form.IsDisposed);
             return;
         }
         Button test = (Button)Find(form, "测 试"), back = (Button)Find(form, "返 回");
         test.PerformClick();
         Pump(() => back.Enabled);
-        foreach (string message in new[] { "qmcHASXPUx", "HpMH8mYnlX", "WtZHodMX9u" })
+        string[] lines = { "camera", "qmcHASXPUx", "microphone", "HpMH8mYnlX", "speaker", "WtZHodMX9u" };
+        for (int i = 0; i < lines.Length; i += 2)
         {
-            Control line = form.Controls.Find(message, true)[0];
-            Console.WriteLine(message + ": " + (line.Visible ? line.Text : ""));
+            Control message = form.Controls.Find(lines[i + 1], true)[0];
+            Console.WriteLine(lines[i] + ": " + (message.Visible ? message.Text : "ok"));
         }
         form.Close();
     }
@@ -198,7 +217,7 @@ static class Example
         }
         Console.WriteLine(bar.Controls.Find("txtLog", true)[0].Text);
         Console.WriteLine("request button enabled: " + bar.Controls.Find("btnRequestService", true)[0].Enabled);
-        Pump(() => false, 1000);
+        Pump(() => bar.IsDisposed, 1000);
         Console.WriteLine("bar closed: " + bar.IsDisposed);
     }
 }
