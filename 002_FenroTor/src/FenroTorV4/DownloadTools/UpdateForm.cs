@@ -157,7 +157,7 @@ namespace FenroTor.SysForm
             if (isUpdateForm)
             {
                 updateSystemThread.DownLoadProgressChanged += new DownLoadProgressChangedHandler(this.DownLoadProgressChanged);
-                updateSystemThread.Start(); 
+                this.BeginInvoke(new MethodInvoker(updateSystemThread.Start)); 
             }            
         }
 			

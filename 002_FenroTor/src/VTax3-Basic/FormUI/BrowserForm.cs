@@ -419,8 +419,10 @@ namespace FenroTor
         {
             this.browserCoreSelect.SelectedIndexChanged+=new EventHandler(browserCoreSelect_SelectedIndexChanged);
 
+            this.BeginInvoke(new MethodInvoker(delegate {
             MonitorNetStream mrNetStreamMon = new MonitorNetStream();
             mrNetStreamMon.NetworkSpeedChanged += new NetworkSpeedChangedEventHandler(mrNetStreamMon_NetworkSpeedChanged);
+            }));
         }
 
         void mrNetStreamMon_NetworkSpeedChanged(object sender, NetworkSpeedChangedEventArgs e)
