@@ -72,7 +72,7 @@ public class BrowserTests : UiTest
     }
 
     [Fact]
-    public void BackAndForwardMoveTheAddressBarAndFollowTheHistory()
+    public void BackForwardAndRefreshFollowTheHistoryAndMoveTheAddressBar()
     {
         Button back = Control<Button>("toolBack"), forward = Control<Button>("toolForward");
         browser.AddPage(Url("first"), BrowserCoreType.ChromeCore, false);
@@ -88,6 +88,12 @@ public class BrowserTests : UiTest
         Call(forward, "OnClick", EventArgs.Empty);
         Assert.Equal(Url("second"), Control<TextBox>("txtUrl").Text);
         Assert.Equal("second", tabs.TabPages[0].Text);
+
+        int loads = 0;
+        Chrome(0).WebView.LoadCompleted += (s, e) => loads++;
+        Call(Control<Button>("toolRfresh"), "OnClick", EventArgs.Empty);
+        Assert.Equal(1, loads);
+        Assert.Equal(Url("second"), Chrome(0).Url);
     }
 
     [Fact]
