@@ -124,7 +124,7 @@ public class DeviceTests : UiTest
     }
 
     [Fact]
-    public void VoiceBarLogsInAndFollowsTheServersCallStates()
+    public void VoiceBarLogsInFollowsTheServersCallStatesAndClosesWhenDeclined()
     {
         RemoteControl bar = new RemoteControl();
         TextBox log = Field<TextBox>(bar, "txtLog");
@@ -144,6 +144,8 @@ public class DeviceTests : UiTest
         NNSServerSend(0, "S01", "NOANSWER", -1);
         Assert.True(request.Enabled);
         Assert.Contains("<EBAPP_OBJECT_METHOD>SetServicerInfo</EBAPP_OBJECT_METHOD><ARG><VALUE>王</VALUE></ARG>", Output(() => bar.SetControlerInfo("王")));
+        NNSServerSend(0, "S01", "DECLINE", -1);
+        Assert.True(Pump(() => bar.IsDisposed));
     }
 
     [Fact]
