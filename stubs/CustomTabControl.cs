@@ -54,6 +54,11 @@ namespace System.Windows.Forms
             return new Rectangle(tab.Right - CloserSize - 4, tab.Top + (tab.Height - CloserSize) / 2, CloserSize, CloserSize);
         }
 
+        protected override Control.ControlCollection CreateControlsInstance()
+        {
+            return new TabCollection(this);
+        }
+
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             Rectangle tab = GetTabRect(e.Index);
@@ -77,6 +82,27 @@ namespace System.Windows.Forms
                 if (TabClosing != null) TabClosing(this, args);
                 if (!args.Cancel) TabPages.RemoveAt(i);
                 return;
+            }
+        }
+
+        /// <summary>As on .NET, removing the selected tab selects the first one and raises SelectedIndexChanged
+        /// (Mono keeps the index and raises nothing unless the removed tab was the last one).</summary>
+        private class TabCollection : TabControl.ControlCollection
+        {
+            private readonly CustomTabControl owner;
+
+            public TabCollection(CustomTabControl owner) : base(owner)
+            {
+                this.owner = owner;
+            }
+
+            public override void Remove(Control value)
+            {
+                bool selected = value != null && value == owner.SelectedTab;
+                base.Remove(value);
+                if (!selected || owner.TabCount == 0) return;
+                if (owner.SelectedIndex != 0) owner.SelectedIndex = 0;
+                else owner.OnSelectedIndexChanged(EventArgs.Empty);
             }
         }
     }

@@ -47,6 +47,43 @@ public class BrowserTests : UiTest
         Assert.Equal(Url("a"), Control<TextBox>("txtUrl").Text);
     }
 
+    private void AssertBoundTo(string url, int core)
+    {
+        Assert.Same(tabs.SelectedTab.Controls[0], browser.GetCurrentBrowser);
+        Assert.Equal(url, Control<TextBox>("txtUrl").Text);
+        Assert.Equal(core, Control<ComboBox>("browserCoreSelect").SelectedIndex);
+    }
+
+    [Fact]
+    public void ClosingTheSelectedMiddleTabBindsTheWindowToTheTabNowShown()
+    {
+        browser.AddPage(Url("a"), BrowserCoreType.ChromeCore, false);
+        browser.AddPage(Url("b"), BrowserCoreType.IECore, false);
+        browser.AddPage(Url("c"), BrowserCoreType.ChromeCore, false);
+        tabs.SelectedIndex = 1;
+        ClickCloser(1);
+        AssertBoundTo(Url("a"), 1);
+
+        browser.AddPage(Url("d"), BrowserCoreType.ChromeCore, false);
+        tabs.SelectedIndex = 1;
+        Chrome(1).WebView.PageClose();
+        Assert.Equal(2, tabs.TabCount);
+        AssertBoundTo(Url("a"), 1);
+    }
+
+    [Fact]
+    public void ReopeningAnOpenPageBindsTheWindowToItsTabSoItsPageCanCloseIt()
+    {
+        browser.AddPage(Url("a"), BrowserCoreType.ChromeCore, false);
+        browser.AddPage(Url("b"), BrowserCoreType.ChromeCore, false);
+        browser.AddPage(Url("home"), BrowserCoreType.IECore, false);
+        browser.AddPage(Url("b"), BrowserCoreType.ChromeCore, false);
+        AssertBoundTo(Url("b"), 1);
+
+        Chrome(1).WebView.PageClose();
+        Assert.Equal(2, tabs.TabCount);
+    }
+
     [Fact]
     public void AddIEBrowserOpensAnIETabAndHandsBackItsAutomationObject()
     {

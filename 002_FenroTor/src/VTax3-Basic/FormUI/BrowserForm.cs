@@ -498,8 +498,8 @@ namespace FenroTor
                 IBrowserControl browser = this.mainTabs.TabPages[i].Controls[0] as IBrowserControl;
                 if (browser.Url.ToLower() == url)
                 {
-                    this.TargetBrowserCtrol = browser;
                     this.mainTabs.SelectedIndex = i;
+                    this.TargetBrowserCtrol = browser;
                     SetCloseButtonLocation();// 更改关闭按钮位置
 
                     return TargetBrowserCtrol;
