@@ -15,20 +15,27 @@ public class ProgramTests : UiTest
     }
 
     [Fact]
-    public void StartShowsTheFlashPanelAndTrayExitEndsTheProgram()
+    public void StartShowsTheFlashPanelAndTrayExitEndsTheProgramWithTheBrowserOpen()
     {
         MainForm shown = null;
+        int leftOpen = -1;
         Timer timer = new Timer { Interval = 200 };
         timer.Tick += delegate
         {
             shown = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible);
             if (shown == null) return;
             timer.Stop();
+            shown.CallFromMovie(FlashCall(Context("showFormOrHide")));
             Field<NotifyIcon>(shown, "notifyIcon").ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "退出").PerformClick();
+            leftOpen = Application.OpenForms.Count;
+            if (leftOpen == 0) return;
+            Field<BrowserForm>(shown, "browserForm").Dispose();
+            Application.Exit();
         };
         timer.Start();
         typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
 
+        Assert.Equal(0, leftOpen);
         Assert.Equal("税款计算器", shown.Text);
         Assert.NotEmpty(shown.Movie);
         RegistryKey emulation = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");

@@ -348,7 +348,7 @@ namespace FenroTor
          System.Windows.Forms.FormClosingEventArgs param)
         {
             //阻止browserForm被关掉
-            param.Cancel = true;
+            param.Cancel = param.CloseReason == CloseReason.UserClosing;
             browserForm.Visible = false;
         }
 
