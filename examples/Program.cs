@@ -179,24 +179,19 @@ static class Example
         form.Close();
     }
 
-    // idcard [picture]: reads the card (CARDAPI2_CARD names the card file); without "picture" it saves
-    // the card's images, with the card's photo (<card file>.bmp) put where the reader's photo goes.
+    // idcard: reads the card with its photo (CARDAPI2_CARD names the card file) and saves the card's images.
     static void IDCard(string[] inputs)
     {
         IDCardReader reader = IDCardReader.Instance;
         Console.WriteLine("ready: " + reader.CheckIsReady());
         reader.ReadEnd += (s, e) => Console.WriteLine("ReadEnd " + e.Data.Length + " chars");
-        bool picture = inputs.Length > 0;
-        string xml = reader.InitIDCardReader(true, picture);
+        string xml = reader.InitIDCardReader(true, true);
         Console.WriteLine(xml);
-        if (picture) return;
-        string photo = Application.StartupPath + "/zp.bmp";
-        File.Copy(Environment.GetEnvironmentVariable("CARDAPI2_CARD") + ".bmp", photo, true);
         DataSet card = new DataSet();
         card.ReadXml(new StringReader(xml));
         reader.saveToImage(card);
-        Console.WriteLine("photo as base64: " + reader.GetImageBase64String(photo).Length + " chars");
-        foreach (string file in Directory.GetFiles(Application.StartupPath + "/IDCardImage")) Console.WriteLine(file);
+        foreach (string file in Directory.GetFiles(Application.StartupPath + "/IDCardImage"))
+            Console.WriteLine(file + ": " + reader.GetImageBase64String(file).Length + " chars as base64");
     }
 
     // remote <context xml> [server:type:user:text:len | flash:KEY:VALUE | info:text]...

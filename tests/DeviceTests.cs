@@ -98,13 +98,26 @@ public class DeviceTests : UiTest
     }
 
     [Fact]
-    public void SaveToImageDrawsTheCardsFrontAndBackOnTheTemplates()
+    public void ClosingTheReaderEndsTheWaitForACard()
+    {
+        Environment.SetEnvironmentVariable("CARDAPI2_CARD", card + ".none");
+        IDCardReader reader = (IDCardReader)Activator.CreateInstance(typeof(IDCardReader), true);
+        string read = null;
+        System.Threading.Thread waiting = new System.Threading.Thread(() => read = reader.InitIDCardReader(true, true)) { IsBackground = true };
+        waiting.Start();
+        System.Threading.Thread.Sleep(300);
+        reader.CloseReader();
+        Assert.True(waiting.Join(2000));
+        Assert.Equal("", read);
+    }
+
+    [Fact]
+    public void SaveToImageDrawsTheReadCardsFrontAndBackOnTheTemplates()
     {
         PutCard();
         IDCardReader reader = (IDCardReader)Activator.CreateInstance(typeof(IDCardReader), true);
         DataSet read = new DataSet();
-        read.ReadXml(new StringReader(reader.InitIDCardReader(true, false)));
-        File.Copy(card + ".bmp", Application.StartupPath + "/zp.bmp", true);
+        read.ReadXml(new StringReader(reader.InitIDCardReader(true, true)));
         reader.saveToImage(read);
         Bitmap front = new Bitmap(Application.StartupPath + "/IDCardImage/front_440101199001011234.jpg");
         Bitmap back = new Bitmap(Application.StartupPath + "/IDCardImage/back_440101199001011234.jpg");

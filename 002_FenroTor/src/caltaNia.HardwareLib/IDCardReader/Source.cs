@@ -176,7 +176,7 @@ namespace caltaNia.HardwareLib
                  this.isOpen = true;
              }
             string resStr = "";
-            while (resStr=="")
+            while (resStr=="" && (bool)this.isOpen)
             {
                 resStr=ReadOnce();
             }
@@ -427,7 +427,7 @@ namespace caltaNia.HardwareLib
                     if (addressText != "")
                         addressText += UltraFastManager.Instance[3132];
                     addressText += address;
-                    System.Drawing.Bitmap photo = new System.Drawing.Bitmap(this.photoFile);
+                    System.Drawing.Bitmap photo = new System.Drawing.Bitmap(new System.IO.MemoryStream(Convert.FromBase64String(row[UltraFastManager.Instance[3036]].ToString())));
                     photo = MakeTransparentGif(photo);
                     graphics.DrawImage(photo, 220, 40);
                     graphics.DrawString(row[UltraFastManager.Instance[2926]].ToString().Trim(), new System.Drawing.Font(UltraFastManager.Instance[3138],11), solidBrush, 62f, 32f);
