@@ -36,6 +36,13 @@ public class DialogTests : UiTest
         string script = Output(() => JSInvoker.Instance.CallCS("CaptureScreenImage", "true"));
         Assert.Equal(Screen.PrimaryScreen.Bounds.Size, SentImage(script).Size);
         Assert.True(form.Visible);
+
+        form.Close();
+        form = Inquiry("{\"user\":\"李四\"}");
+        Assert.Equal("{\"user\":\"李四\"}", JSInvoker.Instance.CallCS("TransferData", ""));
+        script = Output(() => JSInvoker.Instance.CallCS("CaptureScreenImage", "true"));
+        Assert.Equal(Screen.PrimaryScreen.Bounds.Size, SentImage(script).Size);
+        Assert.True(form.Visible);
     }
 
     [Fact]
@@ -56,6 +63,13 @@ public class DialogTests : UiTest
         JSInvoker.Instance.CallCS("CaptureScreenImage", "false");
         snip = Application.OpenForms.OfType<SnipForm>().Single();
         Assert.Equal("", Output(() => Call(snip, "OnKeyDown", new KeyEventArgs(Keys.Escape))));
+        Assert.True(form.Visible);
+
+        form.Close();
+        form = Inquiry("{}");
+        JSInvoker.Instance.CallCS("CaptureScreenImage", "false");
+        snip = Application.OpenForms.OfType<SnipForm>().Single();
+        Call(snip, "OnKeyDown", new KeyEventArgs(Keys.Escape));
         Assert.True(form.Visible);
     }
 
@@ -86,6 +100,14 @@ public class DialogTests : UiTest
         Assert.Equal("alice", name);
         JSInvoker.Instance.CallCS("CloseRegistWin", "");
         Assert.True(form.IsDisposed);
+
+        name = null;
+        RegistForm again = new RegistForm();
+        again.Show();
+        Assert.Null(JSInvoker.Instance.CallCS("CheckUserName", "bob"));
+        Assert.Null(name);
+        JSInvoker.Instance.CallCS("CloseRegistWin", "");
+        Assert.True(again.IsDisposed);
     }
 
     [Fact]

@@ -21,6 +21,8 @@ namespace FenroTor.SysForm
             {
                 this.components.Dispose();
             }
+            JSInvoker.Instance.OnJSCall -= this.OnJSCall;
+            SnipForm.OnSnipEnd -= new OnSnipEndEventHandler(SnipForm_OnSnipEnd);
             base.Dispose(disposing);
         }
         private void InitializeComponent()

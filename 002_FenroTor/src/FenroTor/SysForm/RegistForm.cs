@@ -68,6 +68,7 @@ namespace FenroTor.SysForm
             {
                 components.Dispose();
             }
+            JSInvoker.Instance.OnJSCall -= new Browser.DataEventHandler(this.OnJSCall);
             base.Dispose(disposing);
         }
 
