@@ -105,7 +105,7 @@ public class DeviceTests : UiTest
         string read = null;
         System.Threading.Thread waiting = new System.Threading.Thread(() => read = reader.InitIDCardReader(true, true)) { IsBackground = true };
         waiting.Start();
-        System.Threading.Thread.Sleep(300);
+        Assert.True(Pump(() => (bool)Field<object>(reader, "isOpen")));
         reader.CloseReader();
         Assert.True(waiting.Join(2000));
         Assert.Equal("", read);
