@@ -191,35 +191,35 @@ namespace caltaNia.HardwareLib
             }
           
             int readResult;
-            int num;
-            string str = Application.StartupPath + UltraFastManager.Instance[2756];
+            int result;
+            string photoDirectory = Application.StartupPath + UltraFastManager.Instance[2756];
             try
             {
-                System.IO.Directory.Delete(str);
+                System.IO.Directory.Delete(photoDirectory);
             }
             catch
             {
             }
-            System.IO.Directory.CreateDirectory(str);
+            System.IO.Directory.CreateDirectory(photoDirectory);
             string pszImageFile = "";
             if (this.readPicture)
             {
-                this.photoFile = str + Guid.NewGuid().ToString() + UltraFastManager.Instance[2778];
+                this.photoFile = photoDirectory + Guid.NewGuid().ToString() + UltraFastManager.Instance[2778];
                 pszImageFile = photoFile;
             }
-            int num1 = DateTime.Now.Millisecond;
+            int startMillisecond = DateTime.Now.Millisecond;
             PERSONINFOW pINFOW;
             pINFOW = new PERSONINFOW();
-            num = GetPersonMsgW(ref pINFOW, pszImageFile);
-            int num2 = DateTime.Now.Millisecond;
-            int num3 = (num2 - num1) > 0 ? (num2 - num1) : 1000 + (num2 - num1);
-            if (num != 0)
+            result = GetPersonMsgW(ref pINFOW, pszImageFile);
+            int endMillisecond = DateTime.Now.Millisecond;
+            int readMilliseconds = (endMillisecond - startMillisecond) > 0 ? (endMillisecond - startMillisecond) : 1000 + (endMillisecond - startMillisecond);
+            if (result != 0)
             {
                 Thread.Sleep(500); return "";
             }
             else
             {
-                readResult = num;
+                readResult = result;
             }
             this.lastResult = readResult;
             return PersonInfoToXml(pINFOW);
@@ -250,7 +250,7 @@ namespace caltaNia.HardwareLib
             {
                 this.isOpen = false;
             }
-           int res= CloseCardReader();
+           CloseCardReader();
         }
 
         /// <summary>
@@ -359,10 +359,7 @@ namespace caltaNia.HardwareLib
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
                 image.Dispose();
                 image = null;
-                byte[] arr = new byte[ms.Length];
-                arr = ms.ToArray();
-                string s = Convert.ToBase64String(arr);
-                return s;
+                return Convert.ToBase64String(ms.ToArray());
             }
         }
         /// <summary>
@@ -442,7 +439,7 @@ namespace caltaNia.HardwareLib
                 }
                 finally
                 {
-                    if (graphics != null) ((IDisposable)graphics).Dispose();
+                    if (graphics != null) graphics.Dispose();
                 }
 
                 bitmap = new System.Drawing.Bitmap(Application.StartupPath + UltraFastManager.Instance[3200]);
@@ -456,7 +453,7 @@ namespace caltaNia.HardwareLib
                 }
                 finally
                 {
-                    if (graphics != null) ((IDisposable)graphics).Dispose();
+                    if (graphics != null) graphics.Dispose();
                 }
             }
         }
@@ -535,7 +532,7 @@ namespace caltaNia.HardwareLib
                 memOutput.Write(input, 0, 1);
 
                 // extension blocks are rewritten, everything after them is copied as is
-                if (input[0] != (byte)'!')
+                if (input[0] != '!')
                     break;
 
                 memInput.Read(input, 0, 1);
@@ -551,7 +548,7 @@ namespace caltaNia.HardwareLib
                     if (input[0] == 0)
                         break;
 
-                    int len = (int)input[0];
+                    int len = input[0];
 
                     if (memInput.Read(input, 0, len) != len)
                         return null;

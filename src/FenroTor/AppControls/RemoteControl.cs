@@ -130,14 +130,14 @@ namespace FenroTor.AppControls
             XmlDocument document = new XmlDocument();
             document.XmlResolver = null;
             document.LoadXml(request);
-            string innerText = document.FirstChild.Attributes.GetNamedItem("EBAPP_OBJECT_METHOD").Value;
+            string method = document.FirstChild.Attributes.GetNamedItem("EBAPP_OBJECT_METHOD").Value;
             XmlNode node = document.GetElementsByTagName("ARG").Item(0);
-            if (innerText == "SetCallBackKeys")
+            if (method == "SetCallBackKeys")
             {
                 string xml = node.ChildNodes[0].FirstChild.Value;
-                string valueFromContext = ContextPackager.GetValueFromContext(xml, "KEY");
-                string s = ContextPackager.GetValueFromContext(xml, "VALUE");
-                if (valueFromContext == "KEYDOWN_ENTER")
+                string key = ContextPackager.GetValueFromContext(xml, "KEY");
+                string value = ContextPackager.GetValueFromContext(xml, "VALUE");
+                if (key == "KEYDOWN_ENTER")
                 {
                     NNSStopChat();
                     this.Hide();
@@ -148,9 +148,9 @@ namespace FenroTor.AppControls
                     timer.Enabled = true;
                     timer.Start();
                 }
-                if (valueFromContext == "KEYDOWN_SELECT_AUDIO_DEVICE")
+                if (key == "KEYDOWN_SELECT_AUDIO_DEVICE")
                 {
-                    if (s.ToLower() == "true")
+                    if (value.ToLower() == "true")
                     {
                         NNSSetDevice(1);
                     }
@@ -263,46 +263,44 @@ namespace FenroTor.AppControls
             }
             else if (dataType == this.typeUserStatus)
             {
-                string str2;
+                string message;
                 if (strUser[0] == '-')
                 {
-                    str2 = "用户下线，类型------：";
+                    message = "用户下线，类型------：";
                 }
                 else
                 {
-                    str2 = "用户上线，类型：++++++++：";
+                    message = "用户上线，类型：++++++++：";
                 }
 
                 if (length <= 3)
                 {
                     byte[] destination = new byte[length];
                     Marshal.Copy(data, destination, 0, length);
-                    string str4 = Marshal.PtrToStringAnsi(data);
-                    string str5 = "请求系统消息  \x00ff\x0096" + destination[0].ToString();
-                    str2 = str2 + str5;
+                    message = message + "请求系统消息  \x00ff\x0096" + destination[0].ToString();
                     if (destination[0] == 8)
                     {
-                        str2 = str2 + "好友在线状态列表";
+                        message = message + "好友在线状态列表";
                     }
                     if (destination[0] == 1)
                     {
-                        str2 = str2 + "所有好友列表";
+                        message = message + "所有好友列表";
                     }
                     if (destination[0] == 2)
                     {
-                        str2 = str2 + "已经在线好友列表";
+                        message = message + "已经在线好友列表";
                     }
                 }
                 else
                 {
-                    string str10 = Marshal.PtrToStringAnsi(data);
-                    str2 = str2 + str10;
-                    string[,] values = new string[,] { { "TYPE", str10 }, { "VID", this.localId }, { "VNAME", this.employeeRank } };
+                    string userType = Marshal.PtrToStringAnsi(data);
+                    message = message + userType;
+                    string[,] values = new string[,] { { "TYPE", userType }, { "VID", this.localId }, { "VNAME", this.employeeRank } };
                     string sendData = ContextPackager.ContextArgToXML(values);
                     NNSSendDataName(this.employeeCode, sendData, -1, 0x63);
                 }
-                str2 = str2 + "\r\n";
-                this.txtLog.AppendText(str2);
+                message = message + "\r\n";
+                this.txtLog.AppendText(message);
             }
             else if (((dataType != this.typeIgnored) && (dataType != this.typeServicerConnect)))
             {
@@ -319,7 +317,7 @@ namespace FenroTor.AppControls
         private string GetStatus(int statusType)
         {
             StringBuilder pBuf = new StringBuilder(0x400);
-            int num = NNSGetStatusVB(statusType, pBuf);
+            NNSGetStatusVB(statusType, pBuf);
             return pBuf.ToString();
         }
 
@@ -331,10 +329,10 @@ namespace FenroTor.AppControls
 
         public void Login(string servicerInfoXML)
         {
-            string valueFromContext = ContextPackager.GetValueFromContext(servicerInfoXML, "SERVICER_EMPLOYEE_CODE");
-            string str2 = ContextPackager.GetValueFromContext(servicerInfoXML, "SERVICER_EMPLOYEE_NAME");
+            string employeeCode = ContextPackager.GetValueFromContext(servicerInfoXML, "SERVICER_EMPLOYEE_CODE");
+            string employeeName = ContextPackager.GetValueFromContext(servicerInfoXML, "SERVICER_EMPLOYEE_NAME");
             this.employeeRank = ContextPackager.GetValueFromContext(servicerInfoXML, "SERVICER_EMPLOYEE_RANK");
-            this.employeeCode = valueFromContext;
+            this.employeeCode = employeeCode;
             NNSSetDevice(0x3eb);
             NNSSendData("", "", 0, 0);
             NNSSendData("", "", 0, 0);
@@ -457,9 +455,9 @@ namespace FenroTor.AppControls
 
         public void SetControlerInfo(string info)
         {
-            string innerText = "SetServicerInfo";
+            string methodName = "SetServicerInfo";
             string[] args = new string[] { info };
-            this.CallFlashFunction(innerText, args);
+            this.CallFlashFunction(methodName, args);
         }
 
         /// <summary>

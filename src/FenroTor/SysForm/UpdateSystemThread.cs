@@ -39,9 +39,8 @@ namespace FenroTor.SysForm
             {
                 this.m_dataSet.ReadXml(read, XmlReadMode.InferSchema);
             }
-            catch (Exception exception)
+            catch (Exception)
             {
-                string message = exception.Message;
             }
             this.m_HttpWebServerPath = url;
             this.m_mainVersion = version;
@@ -62,22 +61,20 @@ namespace FenroTor.SysForm
                 return (this.m_dataSet.Tables[0].Rows.Count > 0);
             }
             string path = Application.StartupPath + @"\";
-            int num = this.m_dataSet.Tables[0].Rows.Count;
-            for (int i = num - 1; i >= 0; i--)
+            for (int i = this.m_dataSet.Tables[0].Rows.Count - 1; i >= 0; i--)
             {
                 DataRow row = this.m_dataSet.Tables[0].Rows[i];
-                string str2 = row["md5"].ToString();
+                string md5 = row["md5"].ToString();
                 string filename = path + row["filepath"].ToString();
-                string str4 = row["filename"].ToString();
-                string str5 = row["CompiledFilePath"].ToString();
-                string str6 = row["isactive"].ToString();
-                string str7 = row["totalbytes"].ToString();
-                string a = str6;
-                if (a != null)
+                string name = row["filename"].ToString();
+                string compiledFilePath = row["CompiledFilePath"].ToString();
+                string isActive = row["isactive"].ToString();
+                string totalBytes = row["totalbytes"].ToString();
+                if (isActive != null)
                 {
-                    if (!(a == "1"))
+                    if (!(isActive == "1"))
                     {
-                        if (a != "2")
+                        if (isActive != "2")
                         {
                             continue;
                         }
@@ -86,8 +83,7 @@ namespace FenroTor.SysForm
                     {
                         if (File.Exists(filename))
                         {
-                            string str9 = this.GetMD5HashFromFile(filename);
-                            if (str9 == str2)
+                            if (this.GetMD5HashFromFile(filename) == md5)
                             {
                                 this.m_dataSet.Tables[0].Rows.Remove(row);
                             }
@@ -115,9 +111,9 @@ namespace FenroTor.SysForm
             byte[] buffer = new MD5CryptoServiceProvider().ComputeHash(inputStream);
             inputStream.Close();
             string str = "";
-            foreach (byte num in buffer)
+            foreach (byte b in buffer)
             {
-                str = str + Convert.ToString((int) num, 0x10);
+                str = str + Convert.ToString(b, 16);
             }
             return str;
         }
@@ -183,27 +179,27 @@ namespace FenroTor.SysForm
             this.OnDownLoadProgressChanged(this.m_args);
             string path = tempFile.Replace(@"/", @"\");
             tempFile = path;
-            string str2 = "";
+            string directory = "";
             if (File.Exists(path))
             {
                 File.Delete(path);
             }
-            bool flag = false;
-            while (!flag)
+            bool done = false;
+            while (!done)
             {
                 int index = path.IndexOf(@"\");
                 if (index != -1)
                 {
-                    str2 = str2 + path.Substring(0, index + 1);
+                    directory = directory + path.Substring(0, index + 1);
                     path = path.Substring(index + 1, (path.Length - index) - 1);
-                    if (!Directory.Exists(str2))
+                    if (!Directory.Exists(directory))
                     {
-                        Directory.CreateDirectory(str2);
+                        Directory.CreateDirectory(directory);
                     }
                 }
                 else
                 {
-                    flag = true;
+                    done = true;
                 }
             }
             FileStream stream = new FileStream(tempFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
@@ -214,8 +210,8 @@ namespace FenroTor.SysForm
 
         public void Download()
         {
-            string str5;
-            bool flag = false;
+            string compiledFilePath;
+            bool isFrameworkInvoicerDownLoaded = false;
             bool isFrameWorkFilesDownLoaded = false;
             string tempFile = Guid.NewGuid().ToString();
             string path = Application.StartupPath + @"\Temp\";
@@ -225,64 +221,62 @@ namespace FenroTor.SysForm
             }
             path = path + tempFile + @"\";
             Directory.CreateDirectory(path);
-            int num = 0;
+            int totalBytes = 0;
             this.m_TotalFileNum = 0;
             this.m_DownLoadFileNum = 0;
             this.m_downLoadFile = "";
             foreach (DataRow row in this.m_dataSet.Tables[0].Rows)
             {
-                num += (row["totalbytes"].ToString() == "") ? 0 : int.Parse(row["totalbytes"].ToString());
+                totalBytes += (row["totalbytes"].ToString() == "") ? 0 : int.Parse(row["totalbytes"].ToString());
             }
             try
             {
-                WebDownload thisClassDLL = new WebDownload();
+                WebDownload webDownload = new WebDownload();
                 this.m_TotalFileNum = this.m_dataSet.Tables[0].Rows.Count;
-                this.m_args.TotalMax = num;
+                this.m_args.TotalMax = totalBytes;
                 this.m_args.TotalComponent = this.m_TotalFileNum;
-                foreach (DataRow row2 in this.m_dataSet.Tables[0].Rows)
+                foreach (DataRow row in this.m_dataSet.Tables[0].Rows)
                 {
                     this.m_DownLoadFileNum++;
                     this.m_args.CurrentComponentNO = this.m_DownLoadFileNum;
                     this.m_args.StateType = DownLoadProgressStateType.正在下载中;
-                    DownLoadProgressChangedArgs args = this.m_args;
-                    string[] textArray1 = new string[] { "正在下载第 ", this.m_DownLoadFileNum.ToString(), "/", this.m_TotalFileNum.ToString(), " 个组件" };
-                    args.Message = string.Concat(textArray1);
+                    this.m_args.Message = "正在下载第 " + this.m_DownLoadFileNum.ToString() + "/" + this.m_TotalFileNum.ToString() + " 个组件";
                     this.OnDownLoadProgressChanged(this.m_args);
-                    string downLoadFile = this.m_HttpWebServerPath + "/" + row2["CompiledFilePath"].ToString();
-                    string str3 = path + row2["filepath"].ToString();
-                    byte[] newVersion = thisClassDLL.Download(downLoadFile, new DownloadProgressHandler(this.OnUpdatedStep));
-                    this.SaveFile(newVersion, str3);
+                    string downLoadFile = this.m_HttpWebServerPath + "/" + row["CompiledFilePath"].ToString();
+                    string localFile = path + row["filepath"].ToString();
+                    byte[] newVersion = webDownload.Download(downLoadFile, new DownloadProgressHandler(this.OnUpdatedStep));
+                    this.SaveFile(newVersion, localFile);
                 }
             }
             catch (Exception exception)
             {
                 throw new Exception(exception.Message);
             }
-            foreach (DataRow row3 in this.m_dataSet.Tables[0].Rows)
+            foreach (DataRow row in this.m_dataSet.Tables[0].Rows)
             {
-                str5 = row3["CompiledFilePath"].ToString().ToLower();
-                if ((str5 == "1") || (str5 == "frameworkinvoicer"))
+                compiledFilePath = row["CompiledFilePath"].ToString().ToLower();
+                if ((compiledFilePath == "1") || (compiledFilePath == "frameworkinvoicer"))
                 {
-                    flag = true;
+                    isFrameworkInvoicerDownLoaded = true;
                     this.KillProcess("TCPFileServer", "TCPFileServer.exe");
                 }
                 else
                 {
-                    if ((str5 == "2") || (str5 == "clientsformedit"))
+                    if ((compiledFilePath == "2") || (compiledFilePath == "clientsformedit"))
                     {
                         isFrameWorkFilesDownLoaded = true;
                         this.KillProcess("Process_TemplateView_TC_MM", "Process_TemplateView_TC_MM.exe");
                     }
                     else
                     {
-                        if ((str5.Substring(str5.Length - 4, 4).ToUpper() == ".DLL") && (str5.ToLower() != "process_templateview_tc_mm"))
+                        if ((compiledFilePath.Substring(compiledFilePath.Length - 4, 4).ToUpper() == ".DLL") && (compiledFilePath.ToLower() != "process_templateview_tc_mm"))
                         {
-                            this.KillProcess(str5.Substring(0, str5.Length - 4), null);
+                            this.KillProcess(compiledFilePath.Substring(0, compiledFilePath.Length - 4), null);
                         }
                     }
                 }
             }
-            if (flag)
+            if (isFrameworkInvoicerDownLoaded)
             {
                 File.Copy(Application.StartupPath + @"\Temp\" + tempFile + @"\VTax3Data_TC_MM.exe", Application.StartupPath + @"\VTax3Data_TC_MM.exe", true);
                 File.Delete(Application.StartupPath + @"\Temp\" + tempFile + @"\VTax3Data_TC_MM.exe");
@@ -316,10 +310,10 @@ namespace FenroTor.SysForm
             this.m_args.StateType = DownLoadProgressStateType.分析版本中;
             this.m_args.Message = "检测组件版本中...";
             this.OnDownLoadProgressChanged(this.m_args);
-            bool flag = false;
+            bool hasUpdate = false;
             try
             {
-                flag = this.IsUpdated();
+                hasUpdate = this.IsUpdated();
             }
             catch (Exception exception)
             {
@@ -329,7 +323,7 @@ namespace FenroTor.SysForm
                 this.m_bIsDownLoading = false;
                 return;
             }
-            if (!flag)
+            if (!hasUpdate)
             {
                 this.m_args.Message = "组件都是最新版本,无需更新。";
                 this.m_args.StateType = DownLoadProgressStateType.最新;
