@@ -492,7 +492,6 @@ namespace FenroTor
                 return LoadUrl(url, coreType);
             }
             //不强制的时候，如果有相同网址的窗口，则激活
-            int pageCount = this.mainTabs.TabCount;
             for (int i = 0; i < this.mainTabs.TabCount; i++)
             {
                 IBrowserControl browser = this.mainTabs.TabPages[i].Controls[0] as IBrowserControl;
@@ -812,7 +811,7 @@ namespace FenroTor
             }
         }
 
-        private void Browser_NewWindow(object sender, WebViewClosedEventArgs e)
+        private void Browser_Closed(object sender, WebViewClosedEventArgs e)
         {
             for (int i = 0; i < this.mainTabs.TabPages.Count; i++)
             {

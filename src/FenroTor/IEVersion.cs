@@ -89,11 +89,11 @@ namespace FenroTor
             string appName = Assembly.GetExecutingAssembly().FullName;
             try
             {
-                RegistryKey currentUser = Registry.LocalMachine;
-                RegistryKey del = currentUser.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
+                RegistryKey localMachine = Registry.LocalMachine;
+                RegistryKey del = localMachine.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
                 del.SetValue(appName, 0);
 
-                del = currentUser.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_VIEW_SOURCE_EDITOR");
+                del = localMachine.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_VIEW_SOURCE_EDITOR");
                 del.SetValue(appName, 0); 
             }
             catch

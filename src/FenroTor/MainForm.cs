@@ -263,7 +263,6 @@ namespace FenroTor
                 string param1 = xmlNodeArgs.ChildNodes[0].FirstChild.Value;
                 string moduleName = ContextPackager.GetValueFromContext(param1, "flashTipCall");
                 string taxName = ContextPackager.GetValueFromContext(param1, "taxName");
-                String cValue="";
                 if (moduleName == "showFormOrHide")
                 {
                     browserForm.Show();

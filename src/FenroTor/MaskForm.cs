@@ -68,7 +68,6 @@ namespace FenroTor
 
         private void CustomForm_Closing(object sender, CancelEventArgs e)
         {
-            Form form = (Form)sender;
 
             this.Closing -= new System.ComponentModel.CancelEventHandler(this.MaskForm_Closing);
             this.Close();

@@ -12,8 +12,8 @@ namespace FenroTor
         public event NetworkSpeedChangedEventHandler NetworkSpeedChanged;
         public MonitorNetStream()
         {
-            List<PerformanceCounter> sends = new List<PerformanceCounter>();
             List<PerformanceCounter> receives = new List<PerformanceCounter>();
+            List<PerformanceCounter> sends = new List<PerformanceCounter>();
             String[] adapters = getAdapter();
             foreach (string a in adapters)
             {
@@ -22,8 +22,8 @@ namespace FenroTor
                     PerformanceCounter receive = new PerformanceCounter("Network Interface", "Bytes Received/sec", a.Replace('(', '[').Replace(')', ']'), ".");
                     PerformanceCounter sent = new PerformanceCounter("Network Interface", "Bytes Sent/sec", a.Replace('(', '[').Replace(')', ']'), ".");
                     receive.NextValue();
-                    sends.Add(receive);
-                    receives.Add(sent);
+                    receives.Add(receive);
+                    sends.Add(sent);
                 }
                 catch { }
             }
@@ -31,33 +31,33 @@ namespace FenroTor
             Thread t = new Thread(paraStart);
             t.IsBackground = true;
             List<PerformanceCounter>[] p = new List<PerformanceCounter>[2];
-            p[0] = sends;
-            p[1] = receives;
+            p[0] = receives;
+            p[1] = sends;
             t.Start(p);
         }
 
         public void run(object obj)
         {
             List<PerformanceCounter>[] p = (List<PerformanceCounter>[])obj;
-            List<PerformanceCounter> sends = p[0];
-            List<PerformanceCounter> receives = p[1];
+            List<PerformanceCounter> receives = p[0];
+            List<PerformanceCounter> sends = p[1];
             while (true)
             {
-                long totalSend = 0;
                 long totalReceive = 0;
-                foreach (PerformanceCounter r in sends)
+                long totalSend = 0;
+                foreach (PerformanceCounter r in receives)
                 {
-                    totalSend += (Convert.ToInt32(r.NextValue()) / 1000);
+                    totalReceive += (Convert.ToInt32(r.NextValue()) / 1000);
                 }
 
-                foreach (PerformanceCounter s in receives)
+                foreach (PerformanceCounter s in sends)
                 {
-                    totalReceive += (Convert.ToInt32(s.NextValue()) / 1000);
+                    totalSend += (Convert.ToInt32(s.NextValue()) / 1000);
                 }
 
                 if (NetworkSpeedChanged != null)
                 {
-                    NetworkSpeedChanged(this, new NetworkSpeedChangedEventArgs(totalReceive, totalSend));
+                    NetworkSpeedChanged(this, new NetworkSpeedChangedEventArgs(totalSend, totalReceive));
                 }
                 Thread.Sleep(500);
             }

@@ -82,13 +82,13 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_RenderUnresponsive(object e, RenderUnresponsiveEventArgs m)
+		private void WebView_RenderUnresponsive(object sender, RenderUnresponsiveEventArgs e)
 		{
 
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_UrlChanged(object e, EventArgs m)
+		private void WebView_UrlChanged(object sender, EventArgs e)
 		{
 			if (this.UrlChanged != null)
 			{
@@ -97,7 +97,7 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_IsLoadingChanged(object e, EventArgs m)
+		private void WebView_IsLoadingChanged(object sender, EventArgs e)
 		{
 			if (this.LoadingChanged != null)
 			{
@@ -107,7 +107,7 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_CanGoBackChanged(object e, EventArgs m)
+		private void WebView_CanGoBackChanged(object sender, EventArgs e)
 		{
 			if (this.CanGoBackChanged != null)
 			{
@@ -116,7 +116,7 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_CanGoForwardChanged(object e, EventArgs m)
+		private void WebView_CanGoForwardChanged(object sender, EventArgs e)
 		{
 			if (this.CanGoForwardChanged != null)
 			{
@@ -125,30 +125,29 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_NewWindow(object e, NewWindowEventArgs m)
+		private void WebView_NewWindow(object sender, NewWindowEventArgs e)
 		{
-			m.Accepted = false;
+			e.Accepted = false;
 			if (this.OnNewWindows != null)
 			{
-				object obj = null;
-				OnNewWindows.Invoke(this, new NewWindowsEventArgs(m.TargetUrl, FenroTor.Browser.BrowserCoreType.ChromeCore, obj));
+				OnNewWindows.Invoke(this, new NewWindowsEventArgs(e.TargetUrl, FenroTor.Browser.BrowserCoreType.ChromeCore, null));
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void OnWebViewEvent(object e, EventArgs m)
+		private void OnWebViewEvent(object sender, EventArgs e)
 		{
 
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_LaunchUrl(object e, LaunchUrlEventArgs m)
+		private void WebView_LaunchUrl(object sender, LaunchUrlEventArgs e)
 		{
-			m.UseOSHandler = true;
+			e.UseOSHandler = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_TitleChanged(object e, EventArgs m)
+		private void WebView_TitleChanged(object sender, EventArgs e)
 		{
 			if (this.TitleChanged != null)
 			{
@@ -157,13 +156,13 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_Closed(object e, WebViewClosedEventArgs m)
+		private void WebView_Closed(object sender, WebViewClosedEventArgs e)
 		{
 			
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_StatusMessageChanged(object e, EventArgs m)
+		private void WebView_StatusMessageChanged(object sender, EventArgs e)
 		{
 			string s = base.WebView.StatusMessage;
 			if (this.StausChanged != null)
@@ -173,85 +172,85 @@ namespace FenroTor.Browser
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_BeforeContextMenu(object e, BeforeContextMenuEventArgs m)
+		private void WebView_BeforeContextMenu(object sender, BeforeContextMenuEventArgs e)
 		{
-			m.Menu.Items.Clear();
-			if (m.Menu.Items.HasPluginMenuItems())
+			e.Menu.Items.Clear();
+			if (e.Menu.Items.HasPluginMenuItems())
 			{
-				m.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
+				e.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
 			}
-			m.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
-			m.Menu.Items.Add(new EO.WebBrowser.MenuItem("回退", 100));
-			m.Menu.Items.Add(new EO.WebBrowser.MenuItem("前进", 101));
-			m.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
-			m.Menu.Items.Add(new EO.WebBrowser.MenuItem("查看源代码", 132));
-			m.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
-			m.Menu.Items.Add(new EO.WebBrowser.MenuItem("打印", 131));
-			if (m.MenuInfo.Suggestions.Length > 0)
+			e.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
+			e.Menu.Items.Add(new EO.WebBrowser.MenuItem("回退", 100));
+			e.Menu.Items.Add(new EO.WebBrowser.MenuItem("前进", 101));
+			e.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
+			e.Menu.Items.Add(new EO.WebBrowser.MenuItem("查看源代码", 132));
+			e.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
+			e.Menu.Items.Add(new EO.WebBrowser.MenuItem("打印", 131));
+			if (e.MenuInfo.Suggestions.Length > 0)
 			{
-				m.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
-				m.Menu.Items.AddSpellCheckSuggstions(m.MenuInfo.Suggestions);
-				m.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
-				m.Menu.Items.Add(new EO.WebBrowser.MenuItem("忽略拼写", 206));
+				e.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
+				e.Menu.Items.AddSpellCheckSuggstions(e.MenuInfo.Suggestions);
+				e.Menu.Items.Add(EO.WebBrowser.MenuItem.CreateSeparator());
+				e.Menu.Items.Add(new EO.WebBrowser.MenuItem("忽略拼写", 206));
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_Command(object e, CommandEventArgs m)
+		private void WebView_Command(object sender, CommandEventArgs e)
 		{
 
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_JSDialog(object e, JSDialogEventArgs m)
+		private void WebView_JSDialog(object sender, JSDialogEventArgs e)
 		{
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_BeforeDownload(object e, BeforeDownloadEventArgs m)
-		{
-
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_DownloadCanceled(object e, DownloadEventArgs m)
+		private void WebView_BeforeDownload(object sender, BeforeDownloadEventArgs e)
 		{
 
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_JSExtInvoke(object e, JSExtInvokeArgs m)
+		private void WebView_DownloadCanceled(object sender, DownloadEventArgs e)
+		{
+
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void WebView_JSExtInvoke(object sender, JSExtInvokeArgs e)
 		{
 			string url;
-			switch (m.FunctionName)
+			switch (e.FunctionName)
 			{
 				case "notifyUrl":
-					url = (((object[])m.Arguments)[0] as string);
+					url = (e.Arguments[0] as string);
 					break;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_RequestPermissions(object e, RequestPermissionEventArgs m)
+		private void WebView_RequestPermissions(object sender, RequestPermissionEventArgs e)
 		{
 			string message = "网页请求访问权限（如摄像头、麦克风、位置等），是否允许？\r\n" + base.WebView.Url;
 			if (MessageBox.Show(this, message, "权限请求", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
-				m.Allow();
+				e.Allow();
 			}
 			else
 			{
-				m.Deny();
+				e.Deny();
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void WebView_CertificateError(object e, CertificateErrorEventArgs m)
+		private void WebView_CertificateError(object sender, CertificateErrorEventArgs e)
 		{
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RaiseQuit(object e, EventArgs m)
+		private void RaiseQuit(object sender, EventArgs e)
 		{
 			if (this.OnQuit != null)
 			{

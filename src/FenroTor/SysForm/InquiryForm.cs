@@ -76,14 +76,14 @@ namespace FenroTor.SysForm
         private IContainer components = null;
         private ChromeBrowserControl browser;
         private WebView webView;
-        private string chatLog;
-        private string windowString;
+        private string userInfoJson;
+        private string url;
 
         public InquiryForm(string userInfoJson, string url)
         {
             this.components = null;
-            this.chatLog = userInfoJson;
-            this.windowString = url;
+            this.userInfoJson = userInfoJson;
+            this.url = url;
             this.InitializeComponent();
             this.InitWindow();
 
@@ -95,10 +95,10 @@ namespace FenroTor.SysForm
 
         public void RefreshWeb(string userInfo)
         {
-            if (chatLog != userInfo)
+            if (userInfoJson != userInfo)
             {
                 browser.Visible = false;
-                chatLog = userInfo;
+                userInfoJson = userInfo;
                 browser.WebView.Reload();
             }
         }
@@ -114,7 +114,7 @@ namespace FenroTor.SysForm
             this.MixButtonVisible = false;
             this.MaxButtonVisible = false;
             this.TopMost = true;
-            this.browser.WebView.Url = this.windowString;
+            this.browser.WebView.Url = this.url;
             this.browser.WebView.ObjectForScripting = Browser.JSInvoker.Instance;
             this.StartPosition = FormStartPosition.Manual;
             this.Width = 400;
@@ -138,7 +138,6 @@ namespace FenroTor.SysForm
             }
             else//截全屏
             {
-                var owner = this.Owner;
 
                 this.Visible = false;
                 var fullBitmap = ScreenCapture.CaptureScreen();
@@ -158,7 +157,6 @@ namespace FenroTor.SysForm
             }
             else
             {
-                var owner = this.Owner;
 
                 var fullBitmap = ScreenCapture.CaptureScreen();
                 var pixelFormat = fullBitmap.PixelFormat;
@@ -193,22 +191,22 @@ namespace FenroTor.SysForm
         /// <summary>
         /// 执行脚本函数
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="o"></param>
-        private void OnJSCall(object e, FenroTor.Browser.DataEventArgs o)
+        private void OnJSCall(object sender, FenroTor.Browser.DataEventArgs e)
         {
-            if (o.Command == "TransferData")
+            if (e.Command == "TransferData")
             {
-                o.Result = this.chatLog;
+                e.Result = this.userInfoJson;
             }
-            if (o.Command == "CaptureScreenImage")
+            if (e.Command == "CaptureScreenImage")
             {
-                bool isFullScreen = Boolean.Parse(o.Data);
+                bool isFullScreen = Boolean.Parse(e.Data);
                 this.CallSnipImage(isFullScreen);
             }
-            if (o.Command == "RefreshChatWin")
+            if (e.Command == "RefreshChatWin")
             {
-                this.RefreshWeb(this.chatLog);
+                this.RefreshWeb(this.userInfoJson);
                 this.Hide();
             }
         }

@@ -39,18 +39,18 @@ namespace FenroTor.SysForm
         /// <summary>
         /// 执行脚本函数
         /// </summary>
+        /// <param name="sender"></param>
         /// <param name="e"></param>
-        /// <param name="o"></param>
-        private void OnJSCall(object e, FenroTor.Browser.DataEventArgs o)
+        private void OnJSCall(object sender, FenroTor.Browser.DataEventArgs e)
         {
-            if (o.Command == "CheckUserName")
+            if (e.Command == "CheckUserName")
             {
                 if (this.OnJSCallCheckUserName != null)
                 {
-                    this.OnJSCallCheckUserName(this, o);
+                    this.OnJSCallCheckUserName(this, e);
                 }
             }
-            if (o.Command == "CloseRegistWin")
+            if (e.Command == "CloseRegistWin")
             {
                 this.Close();
             }
