@@ -191,6 +191,7 @@ namespace FenroTor.AppControls
             }
             if (dataType == this.msgLogin)
             {
+                this.txtLog.AppendText("正在登录......");
                 if (length == 0)
                 {
                     this.txtLog.AppendText("登录失败!");
@@ -199,7 +200,6 @@ namespace FenroTor.AppControls
                 {
                     this.txtLog.AppendText("登录成功!");
                 }
-                this.txtLog.AppendText("正在登录......");
                 return 0;
             }
             if (dataType == this.msgError)
@@ -404,8 +404,8 @@ namespace FenroTor.AppControls
                 }
                 else if (status.StartsWith("CHTSE"))
                 {
-                    if(status.Length>3)
-                        status = status.Substring(3);
+                    if(status.Length>5)
+                        status = status.Substring(5);
                 }
             }
             this.currentStatus = status;
