@@ -495,7 +495,7 @@ namespace FenroTor
             for (int i = 0; i < this.mainTabs.TabCount; i++)
             {
                 IBrowserControl browser = this.mainTabs.TabPages[i].Controls[0] as IBrowserControl;
-                if (browser.Url.ToLower() == url)
+                if (browser.Url.ToLower() == url.ToLower())
                 {
                     this.mainTabs.SelectedIndex = i;
                     this.TargetBrowserCtrol = browser;
@@ -657,6 +657,7 @@ namespace FenroTor
             ctrlControl.StausChanged -= new DataEventHandler(mrBrowser_StausChanged);
             ctrlControl.TitleChanged -= new DataEventHandler(mrBrowser_TitleChanged);
             ctrlControl.OnNewWindows -= new NewWindowsEventHandler(Browser_OnNewWindows);
+            ctrlControl.OnQuit -= new DataEventHandler(control_OnQuit);
         }
 
 
@@ -934,7 +935,7 @@ namespace FenroTor
                 Rectangle rect = mainTabs.GetTabCloserRect(lastIndex);
                 if (rect.X >= this.mainTabs.Width)
                 {
-                    btNewPage.Location = new Point(rect.X + this.mainTabs.Width - 64, 30);
+                    btNewPage.Location = new Point(this.mainTabs.Width - 64, 30);
                 }
                 else
                 {
@@ -1006,21 +1007,22 @@ namespace FenroTor
                 sf.Alignment = StringAlignment.Near;
                 if (e.State == (DrawItemState.NoAccelerator | DrawItemState.NoFocusRect))
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.White), rec2);
+                    e.Graphics.FillRectangle(Brushes.White, rec2);
                     ImageList1.Draw(e.Graphics, rec2.Left, rec2.Top, e.Index);//绘制图片
-                    e.Graphics.DrawString(text, font, new SolidBrush(Color.Black), rec2.Left + imageSize.Width, rec2.Top + 1F);
+                    e.Graphics.DrawString(text, font, Brushes.Black, rec2.Left + imageSize.Width, rec2.Top + 1F);
 
                     e.DrawFocusRectangle();
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.WhiteSmoke), rec2);
+                    e.Graphics.FillRectangle(Brushes.WhiteSmoke, rec2);
                     ImageList1.Draw(e.Graphics, rec2.Left, rec2.Top, e.Index);//绘制图片
-                    e.Graphics.DrawString(text, font, new SolidBrush(Color.Black), rec2.Left + imageSize.Width, rec2.Top + 0F);
+                    e.Graphics.DrawString(text, font, Brushes.Black, rec2.Left + imageSize.Width, rec2.Top + 0F);
 
 
                     e.DrawFocusRectangle();
                 }
+                sf.Dispose();
             }
         }
 
@@ -1044,6 +1046,7 @@ namespace FenroTor
                     String url = ctrol.Url;
                     Detach(ctrol);
                     this.mainTabs.SelectedTab.Controls.RemoveAt(0);
+                    (ctrol as Control).Dispose();
                     BrowserCoreType coreType = ((this.browserCoreSelect.SelectedIndex == 0) ? BrowserCoreType.IECore : BrowserCoreType.ChromeCore);
                     if (coreType == BrowserCoreType.IECore)
                     {
