@@ -32,6 +32,7 @@ namespace FenroTor
                 {
                     Console.Write(ex.Message);
                 }
+                software.Close();
             }
         }
 
@@ -86,15 +87,17 @@ namespace FenroTor
         }
          private static void DelKeyValue()
         {
-            string appName = Assembly.GetExecutingAssembly().FullName;
+            string appName = Process.GetCurrentProcess().ProcessName + ".exe";
             try
             {
                 RegistryKey localMachine = Registry.LocalMachine;
                 RegistryKey del = localMachine.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
                 del.SetValue(appName, 0);
+                del.Close();
 
                 del = localMachine.CreateSubKey(@"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_VIEW_SOURCE_EDITOR");
                 del.SetValue(appName, 0); 
+                del.Close();
             }
             catch
             {
