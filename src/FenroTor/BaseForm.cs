@@ -100,6 +100,9 @@ namespace FenroTor
 				if(value)
 				{
 					panel19.Cursor = Cursors.SizeNWSE;
+					panel19.MouseDown -=new MouseEventHandler(ResizeBegin);
+					panel19.MouseMove-=new MouseEventHandler(OnBottomRightMouseMove);
+					panel19.MouseUp -=new MouseEventHandler(ResizeEnd);
 					panel19.MouseDown +=new MouseEventHandler(ResizeBegin);
 					panel19.MouseMove+=new MouseEventHandler(OnBottomRightMouseMove);
 					panel19.MouseUp +=new MouseEventHandler(ResizeEnd);
