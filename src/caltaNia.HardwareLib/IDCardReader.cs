@@ -44,6 +44,7 @@ namespace caltaNia.HardwareLib
 
         private string photoFile;
         private object isOpen;
+        private readonly object openLock = new object();
         private bool closeAfterRead;
         private bool readPicture;
         private int lastResult;
@@ -171,7 +172,7 @@ namespace caltaNia.HardwareLib
             {
                 throw new Exception(GetErrorMessage(res));
             }
-             lock (this.isOpen)
+             lock (this.openLock)
              {
                  this.isOpen = true;
              }
@@ -246,7 +247,7 @@ namespace caltaNia.HardwareLib
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CloseReader()
         {
-            lock (this.isOpen)
+            lock (this.openLock)
             {
                 this.isOpen = false;
             }
@@ -424,9 +425,11 @@ namespace caltaNia.HardwareLib
                     if (addressText != "")
                         addressText += UltraFastManager.Instance[3132];
                     addressText += address;
-                    System.Drawing.Bitmap photo = new System.Drawing.Bitmap(new System.IO.MemoryStream(Convert.FromBase64String(row[UltraFastManager.Instance[3036]].ToString())));
-                    photo = MakeTransparentGif(photo);
+                    System.Drawing.Bitmap cardPhoto = new System.Drawing.Bitmap(new System.IO.MemoryStream(Convert.FromBase64String(row[UltraFastManager.Instance[3036]].ToString())));
+                    System.Drawing.Bitmap photo = MakeTransparentGif(cardPhoto);
                     graphics.DrawImage(photo, 220, 40);
+                    cardPhoto.Dispose();
+                    photo.Dispose();
                     graphics.DrawString(row[UltraFastManager.Instance[2926]].ToString().Trim(), new System.Drawing.Font(UltraFastManager.Instance[3138],11), solidBrush, 62f, 32f);
                     graphics.DrawString(row[UltraFastManager.Instance[2948]].ToString().Trim(), new System.Drawing.Font(UltraFastManager.Instance[3138], 9), solidBrush, 62f, 59f);
                     graphics.DrawString(row[UltraFastManager.Instance[2956]].ToString().Trim(), new System.Drawing.Font(UltraFastManager.Instance[3138], 9), solidBrush, 140f, 59f);
@@ -440,6 +443,7 @@ namespace caltaNia.HardwareLib
                 finally
                 {
                     if (graphics != null) graphics.Dispose();
+                    bitmap.Dispose();
                 }
 
                 bitmap = new System.Drawing.Bitmap(Application.StartupPath + UltraFastManager.Instance[3200]);
@@ -454,6 +458,7 @@ namespace caltaNia.HardwareLib
                 finally
                 {
                     if (graphics != null) graphics.Dispose();
+                    bitmap.Dispose();
                 }
             }
         }
@@ -476,6 +481,8 @@ namespace caltaNia.HardwareLib
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.High;
             System.Drawing.Rectangle tempRectangle = new System.Drawing.Rectangle(0, 0, newWidth, newHeight);
             g.DrawImage(source, tempRectangle, 0, 0, oldWidth, oldHeight, System.Drawing.GraphicsUnit.Pixel);
+            g.Dispose();
+            source.Dispose();
 
             return tempBitmap;
         }
