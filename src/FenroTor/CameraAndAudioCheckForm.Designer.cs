@@ -19,6 +19,7 @@ namespace FenroTor
             {
                 components.Dispose();
             }
+            m_multimediaMgr.DeviceErrorOccurred -= this.m_multimediaMgr_DeviceErrorOccurred;
             base.Dispose(disposing);
         }
 

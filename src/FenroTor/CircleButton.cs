@@ -36,13 +36,17 @@ namespace FenroTor
             int height = this.Height - 1;
 
             //画刷笔
-            e.Graphics.FillEllipse(new SolidBrush(mColor), 0, 0, width, height);
+            using (SolidBrush brush = new SolidBrush(mColor))
+                e.Graphics.FillEllipse(brush, 0, 0, width, height);
 
             //白色横竖两条线
-            e.Graphics.DrawLine(new Pen(Color.White, 2),
-                mBarWidth, (height / 2) + 0.5F, width - mBarWidth + 0.5F, (height / 2) + 0.5F);//水平线
-            e.Graphics.DrawLine(new Pen(Color.White, 2),
-                (width / 2) + 0.5F, mBarWidth, (width / 2) + 0.5F, height - mBarWidth + 0.5F);//垂直线
+            using (Pen pen = new Pen(Color.White, 2))
+            {
+                e.Graphics.DrawLine(pen,
+                    mBarWidth, (height / 2) + 0.5F, width - mBarWidth + 0.5F, (height / 2) + 0.5F);//水平线
+                e.Graphics.DrawLine(pen,
+                    (width / 2) + 0.5F, mBarWidth, (width / 2) + 0.5F, height - mBarWidth + 0.5F);//垂直线
+            }
         }
 
         /// <summary>

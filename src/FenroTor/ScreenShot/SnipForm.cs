@@ -78,6 +78,7 @@ namespace FenroTor.ScreenShot {
         private void End(SnipEndEventArgs e)
         {
             Close();
+            BackgroundImage.Dispose();
             if (OnSnipEnd != null) OnSnipEnd(this, e);
         }
     }

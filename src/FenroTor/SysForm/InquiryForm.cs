@@ -164,6 +164,8 @@ namespace FenroTor.SysForm
 
                 //以下是图片内容
                 var base64Str = ScreenCapture.GetImageBase64String(resultBitmap);
+                resultBitmap.Dispose();
+                fullBitmap.Dispose();
 
                 ////以下是传图片过去html的js代码
                 this.browser.WebView.EvalScript("receiveImageBase64('" + base64Str + "');");

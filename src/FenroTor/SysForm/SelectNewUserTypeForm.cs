@@ -67,10 +67,9 @@ namespace FenroTor.SysForm
         public void SetWindowRegion()
         {
             GraphicsPath FormPath;
-            FormPath = new GraphicsPath();
             Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
-            FormPath = RoundRectangle(rect, 8);
-            this.Region = new Region(FormPath);
+            using (FormPath = RoundRectangle(rect, 8))
+                this.Region = new Region(FormPath);
         }
 
         private void SelectNewUserTypeForm_Load(object sender, EventArgs e)
@@ -81,8 +80,9 @@ namespace FenroTor.SysForm
 
         private void DrawTopLine(int i)
         {
-            Graphics g = this.CreateGraphics();
-            g.DrawLine(new Pen(Color.FromArgb(255, 0, 0), 5), new Point(0, i), new Point(this.Width, i));
+            using (Graphics g = this.CreateGraphics())
+            using (Pen pen = new Pen(Color.FromArgb(255, 0, 0), 5))
+                g.DrawLine(pen, new Point(0, i), new Point(this.Width, i));
         }
     }
 }
