@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -39,7 +40,7 @@ public class ProgramTests : UiTest
         Assert.Equal("税款计算器", shown.Text);
         Assert.NotEmpty(shown.Movie);
         RegistryKey emulation = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer\Main\FeatureControl\FEATURE_BROWSER_EMULATION");
-        Assert.Equal(0, emulation.GetValue(typeof(MainForm).Assembly.FullName));
+        Assert.Equal(0, emulation.GetValue(Process.GetCurrentProcess().ProcessName + ".exe"));
     }
 
     [Fact]
