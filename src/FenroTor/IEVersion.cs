@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Win32;
 using System.Diagnostics;
-using System.Reflection;
 
 namespace FenroTor
 {
